@@ -329,7 +329,17 @@ public class PlayerController : MonoBehaviour {
     }
 
     void LoginUser() {
-
+        // Tries again every 3 s while the player is not signed in.
+        if (!Social.localUser.authenticated) {
+            Social.localUser.Authenticate((bool success) => {
+                // handle success or failure
+                if (success)
+                {
+                    Debug.Log("Logged");
+                }
+            });
+        }
+        loginTime = 3f;
     }
 
     public void setExistingView(bool view)
