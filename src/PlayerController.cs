@@ -328,6 +328,12 @@ public class PlayerController : MonoBehaviour {
     
     }
 
+    // The ad objects outlive the scene: this player's handler and banner go with it.
+    void OnDestroy() {
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        bannerView.Destroy();
+    }
+
     void LoginUser() {
         // Tries again every 3 s while the player is not signed in.
         if (!Social.localUser.authenticated) {

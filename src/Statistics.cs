@@ -34,9 +34,9 @@ public class Statistics : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // Dividing timeScale by deltaTime gives per-frame FPS. For example, at 0.02 s per frame
-        // and timeScale 1 each frame adds 50, so the average is 50.
-        accum += Time.timeScale / Time.deltaTime;
+        // One over the unscaled frame time gives per-frame FPS, also while paused. For example,
+        // at 0.02 s per frame each frame adds 50, so the average is 50.
+        accum += 1f / Time.unscaledDeltaTime;
         ++frames;
     }
 
@@ -44,9 +44,9 @@ public class Statistics : MonoBehaviour {
     {
         for (; ; )
         {
-            // Display the FPS every half second
+            // Display the FPS every half second, once a frame has been counted
             float fps = accum / frames;
-            txtFPS.text = "FPS rate: " + fps.ToString(); ;
+            txtFPS.text = frames > 0 ? "FPS rate: " + fps.ToString("F" + nbDecimal) : string.Empty; ;
             // 30 or more shows green, below 10 shows red, and anything in between shows yellow.
             if (fps >= 30f)
             {

@@ -180,6 +180,7 @@ namespace UnityEngine {
 
     public static class Time {
         public static float deltaTime;
+        public static float unscaledDeltaTime;
         public static float time;
         public static float timeScale = 1f;
     }
@@ -280,8 +281,11 @@ namespace UnityEngine.SceneManagement {
         public static void LoadScene(int index) { next = index; }
         public static void LoadScene(string name) { next = scenes.FindIndex(s => s.Key == name); }
 
-        // Drops every object and coroutine of the old scene and builds the new one.
+        // Destroys every object and coroutine of the old scene and builds the new one.
         public static void Load(int index) {
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.started)) {
+                behaviour.Call("OnDestroy");
+            }
             objects.Clear();
             MonoBehaviour.routines.Clear();
             next = -1;
@@ -291,8 +295,9 @@ namespace UnityEngine.SceneManagement {
 
         // One frame: Start and Update, the coroutines that are due, the bodies, then a scene load.
         public static void Step(float deltaTime) {
-            Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
+            Time.unscaledDeltaTime = deltaTime;
+            Time.deltaTime = deltaTime * Time.timeScale;
+            Time.time += Time.deltaTime;
             MonoBehaviour[] behaviours = Object.FindObjectsOfType<MonoBehaviour>();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started)) {
                 behaviour.started = true;
@@ -307,7 +312,7 @@ namespace UnityEngine.SceneManagement {
                 }
             }
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) {
-                body.Move(deltaTime);
+                body.Move(Time.deltaTime);
             }
             Input.tapped = false;
             if (next >= 0) {

@@ -168,7 +168,7 @@ public class GameTests {
     [Fact]
     public void Statistics_ShowsTheFrameRateInItsColour() {
         Play("wait 3", "wait 1 60");
-        Assert.StartsWith("FPS rate: 59.9", Shown("txtFPS"));
+        Assert.Equal("FPS rate: 60.0", Shown("txtFPS"));
         Assert.Equal(Color.green, GameObject.Find("txtFPS").GetComponent<Text>().color);
         Play("wait 1 20");
         Assert.Equal(Color.yellow, GameObject.Find("txtFPS").GetComponent<Text>().color);
