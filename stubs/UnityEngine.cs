@@ -182,7 +182,6 @@ namespace UnityEngine {
         public static float deltaTime;
         public static float unscaledDeltaTime;
         public static float time;
-        public static float timeScale = 1f;
     }
 
     public static class Input {
@@ -295,9 +294,9 @@ namespace UnityEngine.SceneManagement {
 
         // One frame: Start and Update, the coroutines that are due, the bodies, then a scene load.
         public static void Step(float deltaTime) {
+            Time.deltaTime = deltaTime;
             Time.unscaledDeltaTime = deltaTime;
-            Time.deltaTime = deltaTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.time += deltaTime;
             MonoBehaviour[] behaviours = Object.FindObjectsOfType<MonoBehaviour>();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started)) {
                 behaviour.started = true;
@@ -312,7 +311,7 @@ namespace UnityEngine.SceneManagement {
                 }
             }
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>()) {
-                body.Move(Time.deltaTime);
+                body.Move(deltaTime);
             }
             Input.tapped = false;
             if (next >= 0) {
