@@ -9,20 +9,20 @@ public class InitialSplash : MonoBehaviour {
 	/// <summary>
 	/// Guards against starting the coroutine again on every frame.
 	/// </summary>
-	bool onn;
+	bool startSplash;
 	
 	// Use this for initialization
 	void Start () {
-        onn = true;
+        startSplash = true;
     }
 	
 	// Update is called once per frame
 	void Update () {
 
-        if (onn)
+        if (startSplash)
         {
            StartCoroutine(SetSplash());
-           onn = false;
+           startSplash = false;
         }
 
     }
