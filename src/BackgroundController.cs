@@ -63,14 +63,13 @@ public class BackgroundController : MonoBehaviour {
     void transitionImage(Sprite bg) {
 
         Image Background = GetComponent<Image>();
-        Image Background2 = background2.GetComponent<Image>();
 
         if (state){
             Background.sprite = bg;
             Background.CrossFadeAlpha(1f, 10f, false);
             state = false;
         } else {
-            Background2.sprite = bg;
+            background2.sprite = bg;
             Background.CrossFadeAlpha(0f, 10f, false);
             state = true;
         }
