@@ -46,7 +46,7 @@ public class Statistics : MonoBehaviour {
         {
             // Display the FPS every half second, once a frame has been counted
             float fps = accum / frames;
-            txtFPS.text = frames > 0 ? "FPS rate: " + fps.ToString("F" + nbDecimal) : string.Empty; ;
+            txtFPS.text = frames > 0 ? "FPS rate: " + fps.ToString("F" + nbDecimal) : string.Empty;
             // 30 or more shows green, below 10 shows red, and anything in between shows yellow.
             if (fps >= 30f)
             {
